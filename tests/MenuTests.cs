@@ -10,16 +10,16 @@ public class MenuTests
 	[Fact]
 	public void OpeningPlaysMusicOnceSetsSlidersPulsesLogoAndPostsBestScore()
 	{
-		while (Play.Requests.TryDequeue(out _)) { }
 		Play.Start("Menu", ("volumemusic", 0.3f), ("volumeeffect", 0.6f), ("bestscore", 42));
 		Play.Do("wait 0.5");
 		Assert.Equal(1, Play.Count("bg_music_menu"));
 		Assert.Equal(0.3f, GameObject.Find("Slider_Music").GetComponent<Slider>().value);
 		Assert.Equal(0.6f, GameObject.Find("Slider_Effect").GetComponent<Slider>().value);
 		Assert.True(GameObject.Find("logo").transform.localScale.x > 1.2f);
+		// Earlier tests' menus post too, with a best score of 0.
 		string request = null;
-		for (int i = 0; i < 100 && !Play.Requests.TryDequeue(out request); i++) {
-			Thread.Sleep(50);
+		for (int i = 0; i < 100 && (request == null || !request.Contains("score=42")); i++) {
+			Thread.Sleep(Play.Requests.TryDequeue(out request) ? 0 : 50);
 		}
 		Assert.Contains("/sc/score.jsp?partner_id=1&game_id=433&score=42&name=Player&mark=" + Environment.MachineName + "&email= ", request);
 	}
