@@ -230,6 +230,7 @@ public static class Game
 		Zombie zombie = Enemy<Zombie>("zombie", road, -1f, 6f, "zombie");
 		zombie.health = 20f;
 		zombie.speed_up_down = 0.3f;
+		zombie.speed_left_right = 0.1f;
 		zombie.bang = bang;
 		zombie.coin = items[5];
 		WoodBox box = Enemy<WoodBox>("woodbox", road, -1.2f, 8f, "woodbox");

@@ -68,13 +68,8 @@ public class WoodBox : MonoBehaviour
 		}
 		if (coll.gameObject.tag == "player")
 		{
-			// Player contact also costs 20 player health, clamped at 0 instead of going negative.
+			// Character takes the 20 player health for this contact itself.
 			Die ();
-			if (Character.health > 20) {
-				Character.health -= 20;
-			} else {
-				Character.health = 0;
-			}
 		}
 	}
 

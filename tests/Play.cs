@@ -45,6 +45,7 @@ public static class Play
 			Host.Prefs[key] = value;
 		}
 		Host.quit = false;
+		Host.Release();
 		Random.InitState(1);
 		Game.Start(scene);
 	}
@@ -74,5 +75,46 @@ public static class Play
 	public static int Count(string tag)
 	{
 		return Host.Objects.Count(o => o.tag == tag && o && o.activeInHierarchy);
+	}
+}
+
+// The GamePlay scene's parts that the tests reach for.
+public static class Road1
+{
+	public static GameObject Ship { get { return GameObject.Find("player"); } }
+
+	public static GameObject[] Tagged(string tag)
+	{
+		return Host.Objects.Where(o => o.tag == tag && o && o.activeInHierarchy).ToArray();
+	}
+
+	// Puts the named object of the road onto the ship, where they touch at the next frame.
+	public static GameObject OntoShip(string name)
+	{
+		GameObject g = GameObject.Find(name);
+		g.transform.position = Ship.transform.position;
+		return g;
+	}
+
+	// Each hit is a clone of the ship's bullet, fire bullet or missile prefab, or else an object with
+	// that tag, put on the target, where they touch at the next frame.
+	public static void Hit(GameObject target, params string[] hits)
+	{
+		Character ship = Ship.GetComponent<Character>();
+		foreach (string hit in hits) {
+			GameObject prefab = hit == "dan1" ? ship.dan1 : hit == "dan_lua" ? ship.dan_lua : hit == "ten_lua" ? ship.ten_lua : null;
+			GameObject g = prefab ? (GameObject)Object.Instantiate(prefab, target.transform.position, prefab.transform.rotation) : new GameObject(hit);
+			g.tag = prefab ? g.tag : hit;
+			g.transform.position = target.transform.position;
+			if (!prefab) {
+				g.AddComponent<BoxCollider2D>();
+			}
+		}
+	}
+
+	// The pickups that enemies dropped on the road.
+	public static int Drops()
+	{
+		return Host.Objects.Count(o => o.name.EndsWith("(Clone)") && o.transform.parent == GameObject.Find("road").transform && LoadItem.listOfItem.Any(i => i.tag == o.tag));
 	}
 }
