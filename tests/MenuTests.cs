@@ -12,7 +12,7 @@ public class MenuTests
 	{
 		Play.Start("Menu", ("volumemusic", 0.3f), ("volumeeffect", 0.6f), ("bestscore", 42));
 		Play.Do("wait 0.5");
-		Assert.Equal(1, Play.Count("bg_music_menu"));
+		Assert.Single(Play.Tagged("bg_music_menu"));
 		Assert.Equal(0.3f, GameObject.Find("Slider_Music").GetComponent<Slider>().value);
 		Assert.Equal(0.6f, GameObject.Find("Slider_Effect").GetComponent<Slider>().value);
 		Assert.True(GameObject.Find("logo").transform.localScale.x > 1.2f);

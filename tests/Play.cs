@@ -72,9 +72,9 @@ public static class Play
 		return GameObject.Find(name).GetComponent<tk2dTextMesh>().text;
 	}
 
-	public static int Count(string tag)
+	public static GameObject[] Tagged(string tag)
 	{
-		return Host.Objects.Count(o => o.tag == tag && o && o.activeInHierarchy);
+		return Host.Objects.Where(o => o.tag == tag && o && o.activeInHierarchy).ToArray();
 	}
 }
 
@@ -82,11 +82,6 @@ public static class Play
 public static class Road1
 {
 	public static GameObject Ship { get { return GameObject.Find("player"); } }
-
-	public static GameObject[] Tagged(string tag)
-	{
-		return Host.Objects.Where(o => o.tag == tag && o && o.activeInHierarchy).ToArray();
-	}
 
 	// Puts the named object of the road onto the ship, where they touch at the next frame.
 	public static GameObject OntoShip(string name)
@@ -103,10 +98,12 @@ public static class Road1
 		Character ship = Ship.GetComponent<Character>();
 		foreach (string hit in hits) {
 			GameObject prefab = hit == "dan1" ? ship.dan1 : hit == "dan_lua" ? ship.dan_lua : hit == "ten_lua" ? ship.ten_lua : null;
-			GameObject g = prefab ? (GameObject)Object.Instantiate(prefab, target.transform.position, prefab.transform.rotation) : new GameObject(hit);
-			g.tag = prefab ? g.tag : hit;
-			g.transform.position = target.transform.position;
-			if (!prefab) {
+			if (prefab) {
+				Object.Instantiate(prefab, target.transform.position, prefab.transform.rotation);
+			} else {
+				GameObject g = new GameObject(hit);
+				g.tag = hit;
+				g.transform.position = target.transform.position;
 				g.AddComponent<BoxCollider2D>();
 			}
 		}

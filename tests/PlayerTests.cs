@@ -29,11 +29,11 @@ public class PlayerTests
 	{
 		Play.Start("GamePlay", ("dan1", level));
 		Play.Do("hold -5 -2", "wait 3.95");
-		Assert.Empty(Road1.Tagged("dan1"));
+		Assert.Empty(Play.Tagged("dan1"));
 		Play.Do("wait 0.1");
-		Assert.Equal(bullets, Road1.Tagged("dan1").Length);
+		Assert.Equal(bullets, Play.Tagged("dan1").Length);
 		Play.Do("wait 0.2");
-		Assert.Equal(2 * bullets, Road1.Tagged("dan1").Length);
+		Assert.Equal(2 * bullets, Play.Tagged("dan1").Length);
 	}
 
 	[Fact]
@@ -41,7 +41,7 @@ public class PlayerTests
 	{
 		Play.Start("GamePlay", ("dan1", 2));
 		Play.Do("hold -5 -2", "wait 4.02");
-		GameObject bullet = Road1.Tagged("dan1").Single();
+		GameObject bullet = Play.Tagged("dan1").Single();
 		Assert.Same(GameObject.Find("MainCamera").transform, bullet.transform.parent);
 		float y = bullet.transform.position.y;
 		Play.Do("wait 0.5");
@@ -59,7 +59,7 @@ public class PlayerTests
 		Play.Start("GamePlay", ("danlua", stock), ("dan1", 2));
 		Play.Do("weapon 2", "hold -5 -2", "wait 4.1");
 		Assert.Equal(0, Play.Pref("danlua"));
-		Assert.Equal(shots, Road1.Tagged("danlua").Length);
+		Assert.Equal(shots, Play.Tagged("danlua").Length);
 		Assert.Equal(1, Character.LoaiDan);
 	}
 
@@ -69,14 +69,14 @@ public class PlayerTests
 		Play.Start("GamePlay", ("tenlua", 4));
 		Play.Do("weapon 3", "wait 4.05");
 		Assert.Contains(GameObject.Find("car"), Range.listOfEnemy);
-		GameObject[] missiles = Road1.Tagged("tenlua");
+		GameObject[] missiles = Play.Tagged("tenlua");
 		Assert.Equal(2, missiles.Length);
 		Assert.Equal(2, Play.Pref("tenlua"));
 		Play.Do("wait 0.5");
 		Assert.Equal(-0.5f, missiles[0].transform.position.x, 2);
 		Assert.Equal(0.5f, missiles[1].transform.position.x, 2);
 		Play.Do("wait 0.5");
-		Assert.Equal(4, Road1.Tagged("tenlua").Length);
+		Assert.Equal(4, Play.Tagged("tenlua").Length);
 		Assert.Equal(0, Play.Pref("tenlua"));
 		Assert.Equal(1, Character.LoaiDan);
 	}
@@ -89,7 +89,7 @@ public class PlayerTests
 		Play.Start("GamePlay", ("tenlua", stock));
 		GameObject.Find("road").SetActive(false);
 		Play.Do("weapon 3", "wait 4.5");
-		Assert.Empty(Road1.Tagged("tenlua"));
+		Assert.Empty(Play.Tagged("tenlua"));
 		Assert.Equal(stock, Play.Pref("tenlua"));
 		Assert.Equal(weapon, Character.LoaiDan);
 	}

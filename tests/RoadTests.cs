@@ -73,7 +73,7 @@ public class RoadTests
 		Assert.True(neighbour);
 		Play.Do("wait 0.2");
 		Assert.False(neighbour);
-		Assert.Equal(2, Road1.Tagged("car").Length);
+		Assert.Equal(2, Play.Tagged("car").Length);
 		Assert.Equal(2, Road1.Drops());
 	}
 
