@@ -12,6 +12,7 @@ public class Car : MonoBehaviour {
 
 	private float health2;
 	private GameObject item;
+	private bool isDead;
 	
 	void Start() {
 		// Modes 2 and 3 multiply the base health; any other value, including an unset key that
@@ -109,6 +110,9 @@ public class Car : MonoBehaviour {
 	}
 
 	void Die() {
+		// Two hits in one frame both reach here before the deferred Destroy.
+		if (isDead) return;
+		isDead = true;
 		Range.listOfEnemy.Remove(gameObject);
 		InsItem();
 		GameObject bg = Instantiate (bang, transform.position, bang.transform.rotation) as GameObject;
@@ -125,6 +129,8 @@ public class Car : MonoBehaviour {
 
 	IEnumerator TntDie() {
 		yield return new WaitForSeconds(0.3f);
+		if (isDead) yield break;
+		isDead = true;
 		Range.listOfEnemy.Remove(gameObject);
 		InsItem();
 		GameObject bg = Instantiate (bang, transform.position, bang.transform.rotation) as GameObject;

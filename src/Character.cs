@@ -41,6 +41,7 @@ public class Character : MonoBehaviour {
 	RaycastHit hit;
 	static Dictionary <string, int> bk;
 	bool isCollision = true;
+	bool isDead;
 	
 
 	
@@ -291,6 +292,9 @@ public class Character : MonoBehaviour {
 	/// the game-over screen.
 	/// </summary>
 	IEnumerator Die(){
+		// A hazard touched while dying, with the collider still on, must not start a second death.
+		if (isDead) yield break;
+		isDead = true;
 		Road.speed = 0;
 		iTween.ScaleTo (gameObject,iTween.Hash("scale", new Vector3(transform.localScale.x   * 1.8f, transform.localScale.y * 1.8f, transform.localScale.z),"time", 0.3f, "easetype", "linear"));
 		yield return new WaitForSeconds(0.3f);
@@ -338,8 +342,7 @@ public class Character : MonoBehaviour {
 		yield return new WaitForSeconds(2f);
 		bgOver.SetActive (true);
 
-		// Handlers are added each time GameOver runs; a repeated death in the same scene adds them
-		// twice.
+		// Die runs once per scene, so the handlers are added once.
 		btnHome.ButtonDownEvent += OnClick;
 		btnReplay.ButtonDownEvent += OnClick;
 		if (GamePlay.score > PlayerPrefs.GetInt ("bestscore")) {

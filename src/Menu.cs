@@ -70,7 +70,7 @@ public class Menu : MonoBehaviour
             name = "Player";
         }
 		string formatUrl = "http://leaderboard.example:8089/sc/score.jsp?partner_id=1&game_id=433&score={0}&name={1}&mark={2}&email={3}";
-        hs_post_url = string.Format(formatUrl, PlayerPrefs.GetInt("bestscore"), name, SystemInfo.deviceUniqueIdentifier, email);
+        hs_post_url = string.Format(formatUrl, PlayerPrefs.GetInt("bestscore"), System.Uri.EscapeDataString(name), SystemInfo.deviceUniqueIdentifier, System.Uri.EscapeDataString(email));
         StartCoroutine(PostHightScore(hs_post_url));
         
     }

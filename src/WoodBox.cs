@@ -18,6 +18,7 @@ public class WoodBox : MonoBehaviour
 	public GameObject break3;
 	public GameObject break4;
 	private float health2;
+	private bool isDead;
 	public AudioClip woodBoxCrush;
 
 	void Start () 
@@ -75,6 +76,9 @@ public class WoodBox : MonoBehaviour
 
 	void Die ()
 	{
+		// Two hits in one frame both reach here before the deferred Destroy.
+		if (isDead) return;
+		isDead = true;
 		GameObject.FindGameObjectWithTag ("MainCamera").GetComponent <AudioSource> ().PlayOneShot (woodBoxCrush);
 		Range.listOfEnemy.Remove (this.gameObject);
 		GameObject b1 = Instantiate (break1, transform.position, break1.transform.rotation) as GameObject;

@@ -14,6 +14,7 @@ public class Zombie : MonoBehaviour
 	public GameObject coin;
 	public AudioClip dieSound;
 	private float health2;
+	private bool isDead;
 
 	void Start () 
 	{
@@ -75,6 +76,9 @@ public class Zombie : MonoBehaviour
 
 	void Die ()
 	{
+		// Two hits in one frame both reach here before the deferred Destroy.
+		if (isDead) return;
+		isDead = true;
 		GameObject.FindGameObjectWithTag ("MainCamera").GetComponent <AudioSource> ().PlayOneShot (dieSound);
 		Range.listOfEnemy.Remove (this.gameObject);
 		// A 1 in 6 chance (0..5) of dropping item 5.

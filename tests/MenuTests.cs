@@ -7,10 +7,12 @@ using Xunit;
 
 public class MenuTests
 {
-	[Fact]
-	public void OpeningPlaysMusicOnceSetsSlidersPulsesLogoAndPostsBestScore()
+	[Theory]
+	[InlineData("", "", "name=Player&mark={0}&email= ")]
+	[InlineData("Tom & Jerry", "t+j=1@mail.example", "name=Tom%20%26%20Jerry&mark={0}&email=t%2Bj%3D1%40mail.example ")]
+	public void OpeningPlaysMusicOnceSetsSlidersPulsesLogoAndPostsBestScore(string name, string email, string query)
 	{
-		Play.Start("Menu", ("volumemusic", 0.3f), ("volumeeffect", 0.6f), ("bestscore", 42));
+		Play.Start("Menu", ("volumemusic", 0.3f), ("volumeeffect", 0.6f), ("bestscore", 42), ("name", name), ("email", email));
 		Play.Do("wait 0.5");
 		Assert.Single(Play.Tagged("bg_music_menu"));
 		Assert.Equal(0.3f, GameObject.Find("Slider_Music").GetComponent<Slider>().value);
@@ -21,7 +23,7 @@ public class MenuTests
 		for (int i = 0; i < 100 && (request == null || !request.Contains("score=42")); i++) {
 			Thread.Sleep(Play.Requests.TryDequeue(out request) ? 0 : 50);
 		}
-		Assert.Contains("/sc/score.jsp?partner_id=1&game_id=433&score=42&name=Player&mark=" + Environment.MachineName + "&email= ", request);
+		Assert.Contains("/sc/score.jsp?partner_id=1&game_id=433&score=42&" + string.Format(query, Environment.MachineName), request);
 	}
 
 	[Theory]
