@@ -81,40 +81,40 @@ public class Character : MonoBehaviour {
 			if(PlayerPrefs.GetInt("dan1") == 2){
 				// Bullets are parented to the camera so they travel with the view rather than the
 				// road.
-				GameObject b  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x - 0.05f, transform.position.y + 0.5f, 1f), dan1.transform.rotation) as GameObject;
+				GameObject b  = Instantiate(dan1, new Vector3 (transform.position.x - 0.05f, transform.position.y + 0.5f, 1f), dan1.transform.rotation) as GameObject;
 				b.transform.parent = cam.transform;
 
 			}else if(PlayerPrefs.GetInt("dan1") == 3){
-				GameObject b  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x - 0.15f, transform.position.y +0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
+				GameObject b  = Instantiate(dan1, new Vector3 (transform.position.x - 0.15f, transform.position.y +0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
 				b.transform.parent = cam.transform;
-				GameObject c  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x + 0.05f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
+				GameObject c  = Instantiate(dan1, new Vector3 (transform.position.x + 0.05f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
 				c.transform.parent = cam.transform;
 			}else if(PlayerPrefs.GetInt("dan1") == 4){
-				GameObject b  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x - 0.15f, transform.position.y +0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
+				GameObject b  = Instantiate(dan1, new Vector3 (transform.position.x - 0.15f, transform.position.y +0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
 				b.transform.parent = cam.transform;
-				GameObject c  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x - 0.05f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
+				GameObject c  = Instantiate(dan1, new Vector3 (transform.position.x - 0.05f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
 				c.transform.parent = cam.transform;
-				GameObject d  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x + 0.05f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
+				GameObject d  = Instantiate(dan1, new Vector3 (transform.position.x + 0.05f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
 				d.transform.parent = cam.transform;
 			}else if(PlayerPrefs.GetInt("dan1") == 5){
-				GameObject b  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x - 0.15f, transform.position.y + 0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
+				GameObject b  = Instantiate(dan1, new Vector3 (transform.position.x - 0.15f, transform.position.y + 0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
 				b.transform.parent = cam.transform;
-				GameObject c  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x - 0.25f, transform.position.y +0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
+				GameObject c  = Instantiate(dan1, new Vector3 (transform.position.x - 0.25f, transform.position.y +0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
 				c.transform.parent = cam.transform;
-				GameObject d  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x + 0.05f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
+				GameObject d  = Instantiate(dan1, new Vector3 (transform.position.x + 0.05f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
 				d.transform.parent = cam.transform;
-				GameObject e  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x + 0.15f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
+				GameObject e  = Instantiate(dan1, new Vector3 (transform.position.x + 0.15f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
 				e.transform.parent = cam.transform;
 			}else if(PlayerPrefs.GetInt("dan1") == 6){
-				GameObject b  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x - 0.15f, transform.position.y + 0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
+				GameObject b  = Instantiate(dan1, new Vector3 (transform.position.x - 0.15f, transform.position.y + 0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
 				b.transform.parent = cam.transform;
-				GameObject c  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x - 0.25f, transform.position.y +0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
+				GameObject c  = Instantiate(dan1, new Vector3 (transform.position.x - 0.25f, transform.position.y +0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
 				c.transform.parent = cam.transform;
-				GameObject d  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x + 0.05f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
+				GameObject d  = Instantiate(dan1, new Vector3 (transform.position.x + 0.05f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
 				d.transform.parent = cam.transform;
-				GameObject e  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x + 0.15f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
+				GameObject e  = Instantiate(dan1, new Vector3 (transform.position.x + 0.15f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
 				e.transform.parent = cam.transform;
-				GameObject f  = Instantiate(dan1 as GameObject, new Vector3 (transform.position.x - 0.05f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
+				GameObject f  = Instantiate(dan1, new Vector3 (transform.position.x - 0.05f, transform.position.y+0.5f, transform.position.z), dan1.transform.rotation) as GameObject;
 				f.transform.parent = cam.transform;
 			}
 		}
@@ -130,7 +130,7 @@ public class Character : MonoBehaviour {
 
 			if(PlayerPrefs.GetInt("danlua") > 0){
 				if(isCollision){
-					GameObject b  = Instantiate(dan_lua as GameObject, new Vector3 (transform.position.x -0.05f , transform.position.y + 0.7f, 1f), dan_lua.transform.rotation) as GameObject;
+					GameObject b  = Instantiate(dan_lua, new Vector3 (transform.position.x -0.05f , transform.position.y + 0.7f, 1f), dan_lua.transform.rotation) as GameObject;
 					b.transform.parent = cam.transform;
 					// The count is saved in PlayerPrefs, so leftover ammo carries over to later
 					// runs.
@@ -161,9 +161,9 @@ public class Character : MonoBehaviour {
 			
 			 if (PlayerPrefs.GetInt("tenlua") > 0) {
 				if(isCollision){
-						GameObject b  = Instantiate(ten_lua as GameObject, ten_lua1.transform.position, ten_lua.transform.rotation) as GameObject;
+						GameObject b  = Instantiate(ten_lua, ten_lua1.transform.position, ten_lua.transform.rotation) as GameObject;
 						b.transform.parent = cam.transform;
-						GameObject c  = Instantiate(ten_lua as GameObject, ten_lua2.transform.position, ten_lua.transform.rotation) as GameObject;
+						GameObject c  = Instantiate(ten_lua, ten_lua2.transform.position, ten_lua.transform.rotation) as GameObject;
 						c.transform.parent = cam.transform;
 
 						// Missiles spread 0.3 apart sideways over 0.5 s before their own movement
@@ -298,12 +298,12 @@ public class Character : MonoBehaviour {
 		Road.speed = 0;
 		iTween.ScaleTo (gameObject,iTween.Hash("scale", new Vector3(transform.localScale.x   * 1.8f, transform.localScale.y * 1.8f, transform.localScale.z),"time", 0.3f, "easetype", "linear"));
 		yield return new WaitForSeconds(0.3f);
-		GameObject bg  = Instantiate(bang as GameObject, transform.position, bang.transform.rotation) as GameObject;
+		GameObject bg  = Instantiate(bang, transform.position, bang.transform.rotation) as GameObject;
 		bg.transform.parent = transform.parent;
 		bg.transform.localScale = new Vector3(2f,2f,1f);
 		Destroy(bg,0.5f);
 		cam.GetComponent<AudioSource>().PlayOneShot(dieSound);
-		GameObject dieEff  = Instantiate(die_eff as GameObject, transform.position, die_eff.transform.rotation) as GameObject;
+		GameObject dieEff  = Instantiate(die_eff, transform.position, die_eff.transform.rotation) as GameObject;
 		dieEff.transform.parent = transform.parent;
 		
 		

@@ -16,7 +16,7 @@ public class Coin : MonoBehaviour {
 		void OnTriggerEnter2D( Collider2D coll){
 		if(coll.gameObject.tag == "player") {
 			PlayerPrefs.SetInt("coin",PlayerPrefs.GetInt("coin") + 1);
-			GameObject Effect  = Instantiate(Eff as GameObject,transform.position, Eff.transform.rotation) as GameObject;
+			GameObject Effect  = Instantiate(Eff,transform.position, Eff.transform.rotation) as GameObject;
 			// The effect is parented to the coin's parent so it keeps moving with the scene after
 			// the coin is destroyed.
 			Effect.transform.parent = gameObject.transform.parent ;

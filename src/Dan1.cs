@@ -23,7 +23,7 @@ public class Dan1 : MonoBehaviour {
 	
 		yield return new WaitForSeconds(0.7f);
 		
-			GameObject b  = Instantiate(bang1 as GameObject, transform.position, bang1.transform.rotation) as GameObject;
+			GameObject b  = Instantiate(bang1, transform.position, bang1.transform.rotation) as GameObject;
 			// Requires an object tagged road1 in the scene; without one this throws and the bullet
 			// is never destroyed.
 			b.transform.parent = GameObject.FindGameObjectWithTag("road1").transform;
@@ -51,7 +51,7 @@ public class Dan1 : MonoBehaviour {
 
 	
 		
-						GameObject b  = Instantiate(bang1 as GameObject, transform.position, bang1.transform.rotation) as GameObject;
+						GameObject b  = Instantiate(bang1, transform.position, bang1.transform.rotation) as GameObject;
 						b.transform.parent = coll.transform.parent;
 						
 						Destroy(b, 0.5f);
