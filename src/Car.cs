@@ -36,7 +36,7 @@ public class Car : MonoBehaviour {
 	void InsItem() {
 		// At most one pickup per car, even if both death paths run.
 		if (!item) {
-			// Range.Range with ints excludes the upper bound, so i is 0..59: index 0 has 1/60
+			// Random.Range with ints excludes the upper bound, so i is 0..59: index 0 has 1/60
 			// odds, indices 1 to 4 have 2/60 each, and index 5 has 51/60.
 			int i = Random.Range (0, 60);
 			if (i == 0) {
